@@ -187,3 +187,15 @@ public class CollectionRoads : MonoBehaviour
         }
     }
 }
+
+/// <summary>
+/// One of a road piece's three star groups; its children are the single stars.
+/// </summary>
+public class StarGroup
+{
+    public GameObject stargroup;
+    public StarGroup(GameObject group, string star, string road)
+    {
+        this.stargroup = group;
+    }
+}

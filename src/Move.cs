@@ -18,6 +18,17 @@ public class Buf
     }
 }
 
+/// <summary>
+/// The four power-ups, in the order of Move.buflist.
+/// </summary>
+public enum TypeBuf
+{
+    FirstStarBuf,
+    SecondMagniteBuf,
+    ThirdRepocBuf,
+    FourthDiubleBuf
+}
+
 public class Move : MonoBehaviour
 {
 
