@@ -152,6 +152,8 @@ void SkillIcon(){
 		 ){
 			// Cleared on every click, even when nothing is bought.
 			SkillScripts.BuySkills = false;
+			// The vehicle block runs only with no skill open, the skill block only with one open.
+			if(SkillScripts.Skills == 0)
 			if(Swipe.NloInt == 1){
 				// Affordability is checked against saved PlayerPrefs gold, not FirstMenu.Gold.
 				if(SkillScripts.ListCarBuy[0] <= PlayerPrefs.GetInt("Gold")){
@@ -205,7 +207,6 @@ void SkillIcon(){
 				}
 			}
 			
-			// The skill block runs after the vehicle block on the same click.
 			if(SkillScripts.Skills == 1){
 				if(SkillScripts.ListStarBuy[PlayerPrefs.GetInt("ListStarBuy")] <= PlayerPrefs.GetInt("Gold")){
 					if(PlayerPrefs.GetInt("ListStarBuy") < 6){
