@@ -59,8 +59,13 @@ public sealed class Game : AssemblyLoadContext
     public string Object(string path) =>
         Do("objects").Split('\n').Where(l => l.StartsWith(path + " ")).Select(l => l.Substring(path.Length + 1).Trim()).FirstOrDefault();
 
+    // The object's position as x, y, z.
+    public float[] Position(string path) =>
+        Regex.Match(Object(path), @"^\((.*?), (.*?), (.*?)\)").Groups.Values.Skip(1).Select(g => float.Parse(g.Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+
     public object Call(string type, string method, params object[] args) => TypeNamed(type).GetMethod(method).Invoke(null, args);
     public object Get(string type, string field) => TypeNamed(type).GetField(field).GetValue(null);
+    public void Set(string type, string field, object value) => TypeNamed(type).GetField(field).SetValue(null, value);
     public int Saved(string key) => (int)Call("UnityEngine.PlayerPrefs", "GetInt", key);
 
     private Type TypeNamed(string name) => Assemblies.Select(a => a.GetType(name)).First(t => t != null);

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Linq;
 using Xunit;
 
@@ -91,6 +92,16 @@ public class JobTests
         UpgradeAll(game, "star", new[] { 10, 20, 40, 80 }, 1);
         Assert.Equal(6, game.Saved("ListStarBuy"));
         Assert.Equal(850, game.Saved("Gold"));
+        game.Do("key esc");
+        game.Press("magnet");
+        game.Do("frames 1");
+        Assert.DoesNotContain(Lit, game.Object("SkillsTable(Clone)/pip1"));
+        Assert.DoesNotContain(Red, game.Object("SkillsTable(Clone)/update"));
+        game.Do("key esc");
+        game.Press("star");
+        game.Do("frames 1");
+        Assert.EndsWith(Lit, game.Object("SkillsTable(Clone)/pip4"));
+        Assert.EndsWith(Red, game.Object("SkillsTable(Clone)/update"));
     }
 
     [Fact]
@@ -124,11 +135,14 @@ public class JobTests
     public void Drive_RoadIsColouredSteeringStaysInsideAndEscapePauses()
     {
         var game = new Game().ToCars().ToRun();
-        string texture = game.Object("texture").Split(' ').Last();
-        Assert.EndsWith(texture, game.Object("collection/start"));
+        // The road takes the shifting colour this frame or the last, whichever script runs first.
+        string Colour(string path) => game.Object(path).Split(" RGBA").Last();
+        string before = Colour("texture");
+        game.Do("frames 1");
+        Assert.Contains(Colour("collection/start"), new[] { before, Colour("texture") });
+        Assert.NotEqual("RGBA(255, 255, 255, 255)", before);
         game.Do("hold left 60");
-        float x = float.Parse(game.Object("player").Split(',')[0].Trim('('), System.Globalization.CultureInfo.InvariantCulture);
-        Assert.InRange(x, -3.1f, -2.9f);
+        Assert.InRange(game.Position("player")[0], -3.1f, -2.9f);
         game.Do("key esc");
         string score = game.Buttons[1];
         Assert.Equal("Pause", Texts(game)[2]);
@@ -147,7 +161,7 @@ public class JobTests
         game.Do("contact player/car OnTriggerEnter2D s1");
         Assert.Equal(stars - 1, game.Do("objects").Split(" star ").Length);
         Assert.StartsWith("Star 1|", game.Buttons[0]);
-        game.Do("frames 750");
+        game.Do("frames 800");
         Assert.StartsWith("Star 51|", game.Buttons[0]);
         Assert.InRange((float)game.Get("Coll", "score"), 100, 110);
     }
@@ -167,8 +181,12 @@ public class JobTests
         var game = new Game("ListMagniteBuy=9").ToCars().ToRun();
         game.Do("frames 120");
         Assert.Contains(", 0.0) star", game.Do("objects"));
+        var pulled = ((IList)game.Get("Magnite", "starts1")).Cast<object>().ToList();
         game.Do("contact player/car OnTriggerEnter2D enemy");
         Assert.DoesNotContain(", 0.0) star", game.Do("objects"));
+        object Field(object o, string name) => o.GetType().GetField(name).GetValue(o);
+        object Transform(object star) => Field(star, "star").GetType().GetProperty("transform").GetValue(Field(star, "star"));
+        Assert.All(pulled, star => Assert.Equal(Field(star, "vector"), Field(Transform(star), "localPosition")));
     }
 
     [Fact]
@@ -236,8 +254,12 @@ public class JobTests
     [Fact]
     public void Scenery_OneBackgroundAndBlocksExtendedFromBlock0()
     {
-        var game = new Game().ToCars().ToRun();
-        Assert.Single(new[] { "bg", "bg1", "bg2" }, b => game.Object("generation/" + b) != null);
+        Game game = null;
+        for (int run = 0; run < 8; run++)
+        {
+            game = new Game().ToCars().ToRun();
+            Assert.Single(new[] { "bg", "bg1", "bg2" }, b => game.Object("generation/" + b) != null);
+        }
         string blocks() => string.Join(",", game.Do("objects").Split('\n').Where(l => l.StartsWith("block") || l.StartsWith("Block0")).Select(l => l.Split(", ")[1]));
         Assert.Equal("4.0,24.0,44.0,64.0,84.0,104.0,124.0,144.0,164.0,184.0,204.0", blocks());
         game.Do("contact Block0(Clone) OnTriggerEnter");
