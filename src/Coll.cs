@@ -355,8 +355,7 @@ public class Coll : MonoBehaviour
 	#region Set normall rotation for object (player) 
 	public void SetNormallRotation()
 	{
-		// Sets the rotation to an all-zero quaternion, not Quaternion.identity.
-		this.gameObject.transform.rotation = new Quaternion(0f, 0f, 0f, 0f);
+		this.gameObject.transform.rotation = Quaternion.identity;
 	}
 	#endregion	// END REGION
 

@@ -187,8 +187,7 @@ public class Move : MonoBehaviour
         //проверка на бафы
         SetBufWithPersntAppear();
         Move.main.transform.position = new Vector2(Move.zero, -2.5f);
-        // All-zero components are not a valid rotation.
-        Move.maincar.transform.localRotation = new Quaternion(Move.zero,Move.zero,Move.zero,Move.zero);
+        Move.maincar.transform.localRotation = Quaternion.identity;
         Move.maincar.transform.position = new Vector3(Move.zero, -2.5f);
     }
     //переносит эллементы в нужное место. используется при нажатии кнопке повтороить уровень

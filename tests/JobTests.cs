@@ -212,6 +212,8 @@ public class JobTests
         Assert.EndsWith("collider off", game.Object("collection/start/colider"));
         game.Do("frames 2");
         Assert.Equal("(0.0, -2.5, 0.0)", game.Object("player/car").Substring(0, 16));
+        dynamic car = game.Call("UnityEngine.GameObject", "Find", "player/car");
+        Assert.Equal(1f, (float)car.transform.rotation.w);
         Assert.DoesNotContain("collider off", game.Object("collection/start/colider"));
         Assert.Null(game.Object("revive(Clone)"));
     }
