@@ -13,7 +13,7 @@ public class CarColor : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Reapplied every frame, so changes to CurrentCorol show at once.
-		mesh.materials[0].color = GetTexture.CurrentCorol;
+		// Reapplied every frame, so changes to CurrentColor show at once.
+		mesh.materials[0].color = GetTexture.CurrentColor;
 	}
 }

@@ -183,7 +183,7 @@ public class CollectionRoads : MonoBehaviour
     {
         foreach (var mesh in this.meshes)
         {
-            mesh.color = GetTexture.CurrentCorol;
+            mesh.color = GetTexture.CurrentColor;
         }
     }
 }

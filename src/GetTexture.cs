@@ -8,19 +8,19 @@ using UnityEngine;
 /// </summary>
 public class GetTexture : MonoBehaviour
 {
-    public static Color32 CurrentCorol;
-    public static Color32 CurrentCorol2;
+    public static Color32 CurrentColor;
+    public static Color32 TargetColor;
     public static int itemroad=1;
-    private Color32[] mass;
+    private Color32[] colors;
     private SpriteRenderer mesh;
     private Color temp;
     private float timer;
     private int i;
     void Start()
     {
-        mass = new Color32[] { new Color(0, 0, 225), new Color(0, 255, 0), new Color(255, 0, 0), new Color(0, 255, 255), new Color(255, 0, 255), new Color(255, 255, 0) };
-        CurrentCorol = mass[UnityEngine.Random.Range(0, 6)];
-        CurrentCorol2 = mass[UnityEngine.Random.Range(0, 6)];
+        colors = new Color32[] { new Color(0, 0, 225), new Color(0, 255, 0), new Color(255, 0, 0), new Color(0, 255, 255), new Color(255, 0, 255), new Color(255, 255, 0) };
+        CurrentColor = colors[UnityEngine.Random.Range(0, 6)];
+        TargetColor = colors[UnityEngine.Random.Range(0, 6)];
         mesh = gameObject.GetComponent<SpriteRenderer>();
     }
     void Update()
@@ -30,46 +30,46 @@ public class GetTexture : MonoBehaviour
         // itemroad counts the picks too.
         if (timer / 2 >= i)
         {
-            temp = mass[UnityEngine.Random.Range(0, 6)];
-            CurrentCorol2 = temp;
+            temp = colors[UnityEngine.Random.Range(0, 6)];
+            TargetColor = temp;
             itemroad++;
             i++;
         }
         // Each channel moves by 1 per frame, so going from 0 to 255 takes 255 frames.
-        if (CurrentCorol.r != CurrentCorol2.r)
+        if (CurrentColor.r != TargetColor.r)
         {
-            if (CurrentCorol.r < CurrentCorol2.r)
+            if (CurrentColor.r < TargetColor.r)
             {
-                CurrentCorol.r++;
+                CurrentColor.r++;
             }
-            else if (CurrentCorol.r > CurrentCorol2.r)
+            else if (CurrentColor.r > TargetColor.r)
             {
-                CurrentCorol.r--;
+                CurrentColor.r--;
             }
         }
-        if (CurrentCorol.g != CurrentCorol2.g)
+        if (CurrentColor.g != TargetColor.g)
         {
-            if (CurrentCorol.g < CurrentCorol2.g)
+            if (CurrentColor.g < TargetColor.g)
             {
-                CurrentCorol.g++;
+                CurrentColor.g++;
             }
-            else if (CurrentCorol.g > CurrentCorol2.g)
+            else if (CurrentColor.g > TargetColor.g)
             {
-                CurrentCorol.g--;
+                CurrentColor.g--;
             }
         }
 
-        if (CurrentCorol.b != CurrentCorol2.b)
+        if (CurrentColor.b != TargetColor.b)
         {
-            if (CurrentCorol.b < CurrentCorol2.b)
+            if (CurrentColor.b < TargetColor.b)
             {
-                CurrentCorol.b++;
+                CurrentColor.b++;
             }
-            else if (CurrentCorol.b > CurrentCorol2.b)
+            else if (CurrentColor.b > TargetColor.b)
             {
-                CurrentCorol.b--;
+                CurrentColor.b--;
             }
         }
-        mesh.color = CurrentCorol;
+        mesh.color = CurrentColor;
     }
 }

@@ -94,13 +94,13 @@ public class RuleTests
         var game = new Game().ToCars().ToRun();
         int[] Rgb(string s) => Regex.Match(s, @"RGBA\((\d+), (\d+), (\d+)").Groups.Values.Skip(1).Select(g => int.Parse(g.Value)).ToArray();
         // Halfway between the colours, so every channel moves.
-        object colour = game.Get("GetTexture", "CurrentCorol");
+        object colour = game.Get("GetTexture", "CurrentColor");
         foreach (string channel in new[] { "r", "g", "b" }) colour.GetType().GetField(channel).SetValue(colour, (byte)128);
-        game.Set("GetTexture", "CurrentCorol", colour);
+        game.Set("GetTexture", "CurrentColor", colour);
         int[] before = { 128, 128, 128 };
         game.Do("frames 1");
         int[] after = Rgb(game.Object("texture"));
-        int[] target = Rgb(game.Get("GetTexture", "CurrentCorol2").ToString());
+        int[] target = Rgb(game.Get("GetTexture", "TargetColor").ToString());
         Assert.Equal(before.Select((c, i) => c + Math.Sign(target[i] - c)), after);
     }
 
