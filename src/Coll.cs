@@ -13,7 +13,7 @@ public class Coll : MonoBehaviour
 	
 	private float TempScoreTimer = 0f;
 	
-	public static bool IsPlaingGame;
+	public static bool IsPlayingGame;
 
 	public GameObject boomS;
 
@@ -39,7 +39,7 @@ public class Coll : MonoBehaviour
 
 	/// <summary>
 	/// Holds the names of the active bufs in the order Double, Magnite, Star; it is never cleared
-	/// here, so calling SetStilesBuf twice appends duplicates and a count above 3 shows no icons.
+	/// here, so calling SetStylesBuf twice appends duplicates and a count above 3 shows no icons.
 	/// </summary>
 	private List<string> activatedbufs = new List<string>();
 
@@ -72,7 +72,7 @@ public class Coll : MonoBehaviour
 		
 		score = 0f;
 		
-		IsPlaingGame = true;
+		IsPlayingGame = true;
 		
 		anim = this.GetComponent<Animator>();
 		
@@ -85,7 +85,7 @@ public class Coll : MonoBehaviour
 	/// Maps each active buf name to its icon style by position: GUIstylesBufs needs at least 3
 	/// entries (0 = star, 1 = magnite, 2 = double).
 	/// </summary>
-	public void SetStilesBuf()
+	public void SetStylesBuf()
 	{
 		//Fourth Double Buf in or not
 		if(Move.FourthDoubleBuf)
@@ -204,7 +204,7 @@ public class Coll : MonoBehaviour
 	void Update()
 	{
 		//Рассчитываем время, которое отводит на то, чтобы показать благодарность женйщине
-		if (IsPlaingGame == false && Move.ThirdRepicBuf == true)
+		if (IsPlayingGame == false && Move.ThirdRepicBuf == true)
 		{
 			TempTimerForThirdRepicBuf += Time.deltaTime;
 			
@@ -214,7 +214,7 @@ public class Coll : MonoBehaviour
 				
 				TempTimerForThirdRepicBuf = 0f;
 				
-				IsInstantatedThirdRepicBuf = false;
+				IsInstantiatedThirdRepicBuf = false;
 			} 
 		}
 		
@@ -223,7 +223,7 @@ public class Coll : MonoBehaviour
 		
 		
 		// игра запущена (не на паузе)
-		if (IsPlaingGame == true) {
+		if (IsPlayingGame == true) {
 			
 			// как только время счета достигнет определенного значения
 			// score - увеличится на 1
@@ -263,7 +263,7 @@ public class Coll : MonoBehaviour
 	void OnCollisionEnter2D() 
 	{
 		//Set when was to hit,Is Playing Game False
-		IsPlaingGame = false;
+		IsPlayingGame = false;
 		
 		
 		
@@ -352,8 +352,8 @@ public class Coll : MonoBehaviour
 	}
 	#endregion
 
-	#region Set normall rotation for object (player) 
-	public void SetNormallRotation()
+	#region Set normal rotation for object (player) 
+	public void SetNormalRotation()
 	{
 		this.gameObject.transform.rotation = Quaternion.identity;
 	}
@@ -363,7 +363,7 @@ public class Coll : MonoBehaviour
 
 	private GameObject prefab;
 
-	private bool IsInstantatedThirdRepicBuf = false;
+	private bool IsInstantiatedThirdRepicBuf = false;
 
 
 	#region GUI METHOD
@@ -372,17 +372,17 @@ public class Coll : MonoBehaviour
 	{
 		// After a crash, OnGUI either shows the revive button or, with no offer active, starts
 		// loading the menu on every GUI call until the scene changes.
-		if (IsPlaingGame == false) 
+		if (IsPlayingGame == false) 
 		{
 			if(Move.ThirdRepicBuf == true)
 			{
 				// The flag makes the offer prefab spawn only once, even though OnGUI runs several
 				// times per frame.
-				if(IsInstantatedThirdRepicBuf == false)
+				if(IsInstantiatedThirdRepicBuf == false)
 				{
 					prefab = Instantiate (ThirdRepicBufPrefab) as GameObject;
 					
-					IsInstantatedThirdRepicBuf = true;
+					IsInstantiatedThirdRepicBuf = true;
 				}
 				
 				if (GUI.Button (new Rect(Screen.width / 2 - Screen.width / 3 / 2, Screen.width / 2 - Screen.width / 3 / 2 , Screen.width / 2, Screen.width / 2),string.Empty,StarScorStyle)) 
@@ -391,22 +391,22 @@ public class Coll : MonoBehaviour
 					// bufs, removes the offer prefab, and switches the car colliders to mode 0.
 					boomS.SetActive(false);
 					
-					IsPlaingGame = true;
+					IsPlayingGame = true;
 					
 					TempTimerForThirdRepicBuf = 0f;
 					
 					//Устанавливаем бафы с шансами из файла
-					Move.SetBufWithPersntAppear();
+					Move.SetBufWithPercentAppear();
 					
 					Move.ThirdRepicBuf = false;
 					
-					IsInstantatedThirdRepicBuf = false;
+					IsInstantiatedThirdRepicBuf = false;
 					
 					Destroy(prefab);
 					
 					SetActiveColliderCar(0);
 					
-					SetNormallRotation();
+					SetNormalRotation();
 				}
 			}
 			else

@@ -112,7 +112,7 @@ public class EndTableScript : MonoBehaviour
             GUI.Button(new Rect(Screen.width / 2, Screen.height / 1.9f, Screen.width / 3, Screen.width / 3 / 2), "Score" + "\n" + (int)ScoreS, Style);
             if (GUI.Button(new Rect(Screen.width - Screen.width / 3, Screen.height - Screen.width / 2.5f, Screen.width / 3, Screen.width / 3), string.Empty, Button))
             {
-                Move.SetProrertyCurrentCar();
+                Move.SetPropertyCurrentCar();
                 AutoFade.LoadLevel(1, 0.3f, 0.1f, Color.black);
             }
             if (GUI.Button(new Rect(0, Screen.height - Screen.width / 2.5f, Screen.width / 3, Screen.width / 3), string.Empty, Button))
@@ -120,7 +120,7 @@ public class EndTableScript : MonoBehaviour
                 // Going back to the menu: TwoStar makes the menu skip the logo intro and open the
                 // car and skill tables straight away.
                 CarControllerScripts.StartCarSwipe = false;
-                Swipe.NloInt = SkillScripts.CurrentNumerCar;
+                Swipe.NloInt = SkillScripts.CurrentNumberCar;
                 Swipe.FirstAnimation = false;
                 TwoStar = true;
                 AutoFade.LoadLevel(0, 0.3f, 0.1f, Color.black);
@@ -148,6 +148,6 @@ public class EndTableScript : MonoBehaviour
     }
     private void SetCurrentCar()
     {
-        render.sprite = ListSpriteCar[SkillScripts.CurrentNumerCar];
+        render.sprite = ListSpriteCar[SkillScripts.CurrentNumberCar];
     }
 }

@@ -38,7 +38,7 @@ public class Magnite : MonoBehaviour
 
 	void Update()
 	{
-		if (IsStarted && Coll.IsPlaingGame)
+		if (IsStarted && Coll.IsPlayingGame)
 		{
 			foreach (StarGroup group in CollectionRoads.startsmini)
 			{

@@ -87,7 +87,7 @@ public class Move : MonoBehaviour
         qMinus25 = new Quaternion(Move.zero, Move.zero, -25, 180);
         tr = this.car.transform;
         tr1 = this.car1.transform;
-        Coll.Instance.SetStilesBuf();
+        Coll.Instance.SetStylesBuf();
     }
     public static void SetNullValue()
     {
@@ -98,7 +98,7 @@ public class Move : MonoBehaviour
         zero = .0f;
     }
     //функция взаимодействия с бустами. Вызывается как там происходит переход в некстлевел
-    public static void SetBufWithPersntAppear()
+    public static void SetBufWithPercentAppear()
     {
         FirstStarBuf = false;
         ThirdRepicBuf = false;
@@ -144,7 +144,7 @@ public class Move : MonoBehaviour
     }
     void Update()
     {
-        if (Coll.IsPlaingGame)
+        if (Coll.IsPlayingGame)
         {
             a = tr.position.x;
 
@@ -185,7 +185,7 @@ public class Move : MonoBehaviour
     public static void GoToStartPosition()
     {
         //проверка на бафы
-        SetBufWithPersntAppear();
+        SetBufWithPercentAppear();
         Move.main.transform.position = new Vector2(Move.zero, -2.5f);
         Move.maincar.transform.localRotation = Quaternion.identity;
         Move.maincar.transform.position = new Vector3(Move.zero, -2.5f);
@@ -249,22 +249,22 @@ public class Move : MonoBehaviour
     //меняем машинку, если поменялись скилла
     private void SetCurrentCar()
     {
-        render.sprite = ListSpriteCar[SkillScripts.CurrentNumerCar];
+        render.sprite = ListSpriteCar[SkillScripts.CurrentNumberCar];
     }
     //используем прии старте игры. Установка параметра бафов при старте из меню
-    public static void SetProrertyCurrentCar()
+    public static void SetPropertyCurrentCar()
     {
         // buflist must have at least four entries; car 0 gives no bonus.
         var ints = Swipe.NloInt;
         if (ints==0)
         {
-            Move.SetBufWithPersntAppear();
+            Move.SetBufWithPercentAppear();
         }
         else if (ints == 1)
         {
             Move.buflist[0].Level += 1;
             Move.buflist[1].Level += 1;
-            Move.SetBufWithPersntAppear();
+            Move.SetBufWithPercentAppear();
             Move.buflist[0].Level -= 1;
             Move.buflist[1].Level -=1;
         }
@@ -272,7 +272,7 @@ public class Move : MonoBehaviour
         {
             Move.buflist[2].Level += 1;
             Move.buflist[1].Level += 1;
-            Move.SetBufWithPersntAppear();
+            Move.SetBufWithPercentAppear();
             Move.buflist[2].Level -= 1;
             Move.buflist[1].Level -= 1;
         }
@@ -280,7 +280,7 @@ public class Move : MonoBehaviour
         {
             Move.buflist[2].Level += 1;
             Move.buflist[0].Level += 1;
-            Move.SetBufWithPersntAppear();
+            Move.SetBufWithPercentAppear();
             Move.buflist[2].Level -= 1;
             Move.buflist[0].Level -=1;
         }
@@ -288,7 +288,7 @@ public class Move : MonoBehaviour
         {
             Move.buflist[2].Level += 1;
             Move.buflist[3].Level += 1;
-            Move.SetBufWithPersntAppear();
+            Move.SetBufWithPercentAppear();
             Move.buflist[2].Level -= 1;
             Move.buflist[3].Level -=1;
         }

@@ -23,15 +23,15 @@ public class PlayScripts : MonoBehaviour {
 		if(CarControllerScripts.StartCarSwipe && SkillScripts.Skills == 0 && !SkillScripts.BuyTable){
 			if(GUI.Button(new Rect(Screen.width / 3f, Screen.height - Screen.width / 4, Screen.width / 3, Screen.width / 5), "Play", ButtonStyle)){
 				if(SkillScripts.ActivatedCarListS[Swipe.NloInt] == 1){
-					SkillScripts.CurrentNumerCar = Swipe.NloInt;
-					// In SetProrertyCurrentCar's order; a skill's level is its chance out of 9.
+					SkillScripts.CurrentNumberCar = Swipe.NloInt;
+					// In SetPropertyCurrentCar's order; a skill's level is its chance out of 9.
 					Move.buflist = new List<Buf>{
 						SavedBuf(TypeBuf.FirstStarBuf, "ListStarBuy"),
 						SavedBuf(TypeBuf.SecondMagniteBuf, "ListMagniteBuy"),
 						SavedBuf(TypeBuf.ThirdRepocBuf, "ListRipBuy"),
 						SavedBuf(TypeBuf.FourthDiubleBuf, "ListDoubleBuy")
 					};
-					Move.SetProrertyCurrentCar();
+					Move.SetPropertyCurrentCar();
 					AutoFade.LoadLevel(1, 0.3f, 0.1f, Color.black);
 				}else{
 					SkillScripts.BuySkills = false;

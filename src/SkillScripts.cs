@@ -15,7 +15,7 @@ public class SkillScripts : MonoBehaviour {
 	public static int[] ListDoubleBuy = {25, 0, 0, 50, 100, 200, 0};
 	// 1 for each car bought; car 0 is always there.
 	public static int[] ActivatedCarListS = {1, 0, 0, 0, 0};
-	public static int CurrentNumerCar;
+	public static int CurrentNumberCar;
 	// The open skill: 0 none, 1 star, 2 magnet, 3 rip, 4 x2.
 	public static int Skills;
 	// The buy panel is open.

@@ -208,7 +208,7 @@ public class JobTests
         Assert.NotNull(game.Object("revive(Clone)"));
         Assert.Equal("|RGBA(0, 0, 0, 255)", game.Buttons.Single());
         game.Press("");
-        Assert.True((bool)game.Get("Coll", "IsPlaingGame"));
+        Assert.True((bool)game.Get("Coll", "IsPlayingGame"));
         Assert.EndsWith("collider off", game.Object("collection/start/colider"));
         game.Do("frames 2");
         Assert.Equal("(0.0, -2.5, 0.0)", game.Object("player/car").Substring(0, 16));

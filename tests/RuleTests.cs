@@ -24,7 +24,7 @@ public class RuleTests
         bool[] always = { true, true, true, true };
         for (int roll = 0; roll < 200; roll++)
         {
-            game.Call("Move", "SetProrertyCurrentCar");
+            game.Call("Move", "SetPropertyCurrentCar");
             for (int b = 0; b < 4; b++) always[b] &= (bool)game.Get(bufs[b].Item2, bufs[b].Item3);
         }
         Assert.Equal(bonus, string.Join(" ", bufs.Where((b, i) => always[i]).Select(b => b.Item1)));
