@@ -165,7 +165,7 @@ void SkillIcon(){
 					FirstMenu.Gold -= gold;
 					AudioSource.PlayClipAtPoint(coin, Vector3.zero, 1f);
 					// Vehicles 1–4 report achievements 12–15.
-					RangScripts.ReportScoreAchive(RangScripts.AchiveList[12]);	
+					RangScripts.ReportScoreAchievement(RangScripts.AchievementList[12]);	
 					// Saving after the deduction keeps saved and in-memory gold equal.
 					PlayerPrefs.SetInt("Gold", FirstMenu.Gold);
 					// The panel closes only after a successful purchase. An unaffordable click
@@ -179,7 +179,7 @@ void SkillIcon(){
 					Swipe.SetActiveLock();					
 					FirstMenu.Gold -= gold;
 					AudioSource.PlayClipAtPoint(coin, Vector3.zero, 1f);
-					RangScripts.ReportScoreAchive(RangScripts.AchiveList[13]);	
+					RangScripts.ReportScoreAchievement(RangScripts.AchievementList[13]);	
 					PlayerPrefs.SetInt("Gold", FirstMenu.Gold);
 					animBuy.SetBool("SS", true);
 				}
@@ -190,7 +190,7 @@ void SkillIcon(){
 					Swipe.SetActiveLock();
 					FirstMenu.Gold -= gold;
 					AudioSource.PlayClipAtPoint(coin, Vector3.zero, 1f);
-					RangScripts.ReportScoreAchive(RangScripts.AchiveList[14]);	
+					RangScripts.ReportScoreAchievement(RangScripts.AchievementList[14]);	
 					PlayerPrefs.SetInt("Gold", FirstMenu.Gold);
 					animBuy.SetBool("SS", true);
 				}
@@ -201,7 +201,7 @@ void SkillIcon(){
 					Swipe.SetActiveLock();					 					
 					FirstMenu.Gold -= gold;
 					AudioSource.PlayClipAtPoint(coin, Vector3.zero, 1f);
-					RangScripts.ReportScoreAchive(RangScripts.AchiveList[15]);	
+					RangScripts.ReportScoreAchievement(RangScripts.AchievementList[15]);	
 					PlayerPrefs.SetInt("Gold", FirstMenu.Gold);
 					animBuy.SetBool("SS", true);
 				}
@@ -219,12 +219,12 @@ void SkillIcon(){
 							if(PlayerPrefs.GetInt("ListStarBuy") == 0){
 								PlayerPrefs.SetInt("ListStarBuy", PlayerPrefs.GetInt("ListStarBuy") + 3);
 								SkillScripts.ListBuyLevelSpritesS[0].color = new Color32(0,175,125,255);
-								RangScripts.ReportScoreAchive(RangScripts.AchiveList[0]);	
+								RangScripts.ReportScoreAchievement(RangScripts.AchievementList[0]);	
 							}else{
 								// Reported before the level rises. Index level−2 maps levels 3, 4,
 								// 5 to achievements 1, 2, 3, after achievement 0 for the first
 								// purchase.
-								RangScripts.ReportScoreAchive(RangScripts.AchiveList[PlayerPrefs.GetInt("ListStarBuy") - 2]);	
+								RangScripts.ReportScoreAchievement(RangScripts.AchievementList[PlayerPrefs.GetInt("ListStarBuy") - 2]);	
 								PlayerPrefs.SetInt("ListStarBuy", PlayerPrefs.GetInt("ListStarBuy") + 1);
 								// Lit sprites equal new level − 2, which is the number of
 								// purchases made. For example, 3→4 lights sprites 0 and 1.
@@ -251,12 +251,12 @@ void SkillIcon(){
 							if(PlayerPrefs.GetInt("ListMagniteBuy") == 0){
 								PlayerPrefs.SetInt("ListMagniteBuy", PlayerPrefs.GetInt("ListMagniteBuy") + 3);
 								SkillScripts.ListBuyLevelSpritesS[0].color = new Color32(0,175,125,255);
-								RangScripts.ReportScoreAchive(RangScripts.AchiveList[4]);	
+								RangScripts.ReportScoreAchievement(RangScripts.AchievementList[4]);	
 							}else{
 
 								// Magnet achievements are 4–7, using the same level−2 offset as
 								// the star.
-								RangScripts.ReportScoreAchive(RangScripts.AchiveList[4 + PlayerPrefs.GetInt("ListMagniteBuy") - 2]);	
+								RangScripts.ReportScoreAchievement(RangScripts.AchievementList[4 + PlayerPrefs.GetInt("ListMagniteBuy") - 2]);	
 								
 								PlayerPrefs.SetInt("ListMagniteBuy", PlayerPrefs.GetInt("ListMagniteBuy") + 1);
 								for(int i=0; i<PlayerPrefs.GetInt("ListMagniteBuy") - 2; i++){
@@ -280,10 +280,10 @@ void SkillIcon(){
 							if(PlayerPrefs.GetInt("ListRipBuy") == 0){
 								PlayerPrefs.SetInt("ListRipBuy", PlayerPrefs.GetInt("ListRipBuy") + 3);
 								SkillScripts.ListBuyLevelSpritesS[0].color = new Color32(0,175,125,255);
-								RangScripts.ReportScoreAchive(RangScripts.AchiveList[8]);	
+								RangScripts.ReportScoreAchievement(RangScripts.AchievementList[8]);	
 							}else{
 								// Rip achievements are 8–11.
-								RangScripts.ReportScoreAchive(RangScripts.AchiveList[8 + PlayerPrefs.GetInt("ListRipBuy") - 2]);	
+								RangScripts.ReportScoreAchievement(RangScripts.AchievementList[8 + PlayerPrefs.GetInt("ListRipBuy") - 2]);	
 																
 								PlayerPrefs.SetInt("ListRipBuy", PlayerPrefs.GetInt("ListRipBuy") + 1);
 								for(int i=0; i<PlayerPrefs.GetInt("ListRipBuy") - 2; i++){
@@ -307,10 +307,10 @@ void SkillIcon(){
 							if(PlayerPrefs.GetInt("ListDoubleBuy") == 0){
 								PlayerPrefs.SetInt("ListDoubleBuy", PlayerPrefs.GetInt("ListDoubleBuy") + 3);
 								SkillScripts.ListBuyLevelSpritesS[0].color = new Color32(0,175,125,255);
-								RangScripts.ReportScoreAchive(RangScripts.AchiveList[12]);	
+								RangScripts.ReportScoreAchievement(RangScripts.AchievementList[12]);	
 							}else{
 								// Double achievements are 12–15.
-								RangScripts.ReportScoreAchive(RangScripts.AchiveList[12 + PlayerPrefs.GetInt("ListDoubleBuy") - 2]);	
+								RangScripts.ReportScoreAchievement(RangScripts.AchievementList[12 + PlayerPrefs.GetInt("ListDoubleBuy") - 2]);	
 								
 								PlayerPrefs.SetInt("ListDoubleBuy", PlayerPrefs.GetInt("ListDoubleBuy") + 1);
 								for(int i=0; i<PlayerPrefs.GetInt("ListDoubleBuy") - 2; i++){

@@ -127,14 +127,14 @@ public class EndTableScript : MonoBehaviour
             }
             if (GUI.Button(new Rect(Screen.width / 2 - Screen.width / 3 / 2, Screen.height - Screen.width / 2.5f, Screen.width / 3, Screen.width / 3), string.Empty, Button))
             {
-                if (RangScripts.IsAuthentificate)
+                if (RangScripts.IsAuthenticated)
                 {
                     RangScripts.ReportScore();
                     RangScripts.ShowRating();
                 }
                 else
                 {
-                    RangScripts.Authorizate();
+                    RangScripts.Authenticate();
                     RangScripts.ReportScore();
                     RangScripts.ShowRating();
                 }
