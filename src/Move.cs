@@ -40,8 +40,8 @@ public class Move : MonoBehaviour
     /// <summary>
     /// The car's x is kept between -2.9 and 2.9.
     /// </summary>
-    private float board = 2.9f;//граница машины
-    public static float a;
+    private float border = 2.9f;//граница машины
+    public static float CarPositionX;
     int count;
     int c;
     public static float speed;//скорость объекта
@@ -146,7 +146,7 @@ public class Move : MonoBehaviour
     {
         if (Coll.IsPlayingGame)
         {
-            a = tr.position.x;
+            CarPositionX = tr.position.x;
 
             // The road scrolls down under the car rather than the car moving up.
             Collection.transform.Translate(Move.zero, -speed * Time.deltaTime, Move.zero);
@@ -211,9 +211,9 @@ public class Move : MonoBehaviour
                 if (Input.GetTouch(i).phase == TouchPhase.Stationary)
                 {
                     tr1.localRotation = qPlus25;
-                    // a is read once per frame before moving, so one frame can overshoot the
-                    // border a little.
-                    if (a >= -board)
+                    // CarPositionX is read once per frame before moving, so one frame can
+                    // overshoot the border a little.
+                    if (CarPositionX >= -border)
                     {
                         tr.Translate(-speedrotation * Time.deltaTime, Move.zero, Move.zero);
                     }
@@ -234,7 +234,7 @@ public class Move : MonoBehaviour
                 if (Input.GetTouch(i).phase == TouchPhase.Stationary)
                 {
                     tr1.localRotation = qMinus25;
-                    if (a <= board)
+                    if (CarPositionX <= border)
                     {
                         tr.Translate(speedrotation * Time.deltaTime, Move.zero, Move.zero);
                     }
