@@ -17,11 +17,11 @@ public class EndTableScript : MonoBehaviour
     float Money;
     float ScoreS;
     float BestScore;
-    int n;
-    int m;
-    int s;
-    int v;
-    int q;
+    int StarFrames;
+    int MoneyFrames;
+    int ScoreFrames;
+    int TotalGold;
+    int CarFrames;
     private Animator anim;
     public SpriteRenderer render;
     private bool sad;
@@ -33,9 +33,9 @@ public class EndTableScript : MonoBehaviour
         BestScore = PlayerPrefs.GetInt("Best");
         // Gold is saved on Start, so the reward is kept even if the screen is left before the
         // count finishes.
-        v = PlayerPrefs.GetInt("Gold") + Coll.starcount;
-        PlayerPrefs.SetInt("Gold", v);
-        FirstMenu.Gold = v;
+        TotalGold = PlayerPrefs.GetInt("Gold") + Coll.starcount;
+        PlayerPrefs.SetInt("Gold", TotalGold);
+        FirstMenu.Gold = TotalGold;
         anim = gameObject.GetComponent<Animator>();
         Score = false;
         Star = false;
@@ -51,51 +51,51 @@ public class EndTableScript : MonoBehaviour
                 // Counts down about 25 per second; the frame counter cuts it to zero after 150
                 // frames so large totals do not drag on.
                 StarCount -= Time.deltaTime * 25;
-                n++;
-                if (n >= 150)
+                StarFrames++;
+                if (StarFrames >= 150)
                 {
                     StarCount = 0;
-                    n = 0;
-                    // Setting q to 200 makes the car animation start on the very next frame
-                    // instead of waiting another 150 frames.
-                    q = 200;
+                    StarFrames = 0;
+                    // Setting CarFrames to 200 makes the car animation start on the very next
+                    // frame instead of waiting another 150 frames.
+                    CarFrames = 200;
                 }
                 if (StarCount < 0)
                 {
                     StarCount = .0f;
-                    n = 0;
+                    StarFrames = 0;
                 }
             }
             else
             {
                 // After the star count hits zero, waits 150 frames before starting the car
                 // animation.
-                q++;
-                if (q >= 150)
+                CarFrames++;
+                if (CarFrames >= 150)
                 {
                     anim.SetBool("Car", true);
                 }
             }
         }
-        if (Money < v)
+        if (Money < TotalGold)
         {
             Money += Time.deltaTime * 25;
-            m++;
+            MoneyFrames++;
             // Same 150-frame cap as the stars: money then jumps to the final saved gold.
-            if (m >= 150)
+            if (MoneyFrames >= 150)
             {
-                Money = v;
-                m = 0;
+                Money = TotalGold;
+                MoneyFrames = 0;
             }
         }
         if (Score && ScoreS < Coll.score)
         {
             ScoreS += Time.deltaTime * 25;
-            s++;
-            if (s >= 150)
+            ScoreFrames++;
+            if (ScoreFrames >= 150)
             {
                 ScoreS = Coll.score;
-                s = 0;
+                ScoreFrames = 0;
             }
             // Clamps overshoot so the shown score never exceeds the real one.
             if (ScoreS > Coll.score)
