@@ -94,8 +94,7 @@ void SkillIcon(){
 						ButtonBuy.normal.textColor = new Color32(0,255,00,255);
 					}
 					Render.sprite = SpriteIcon[0];
-					int num = PlayerPrefs.GetInt("ListStarBuy");
-					gold = SkillScripts.ListStarBuy[num];
+					gold = SkillScripts.ListStarBuy[PlayerPrefs.GetInt("ListStarBuy")];
 				}
 			}else if(SkillScripts.Skills == 2){
 				if(PlayerPrefs.GetInt("ListMagniteBuy") < 6){
@@ -105,8 +104,7 @@ void SkillIcon(){
 						ButtonBuy.normal.textColor = new Color32(0,255,00,255);
 					}
 					Render.sprite = SpriteIcon[1];
-					int num2 = PlayerPrefs.GetInt("ListMagniteBuy");
-					gold = SkillScripts.ListMagniteBuy[num2];
+					gold = SkillScripts.ListMagniteBuy[PlayerPrefs.GetInt("ListMagniteBuy")];
 				}
 			}else if(SkillScripts.Skills == 3){
 				if(PlayerPrefs.GetInt("ListRipBuy") < 6){
@@ -116,8 +114,7 @@ void SkillIcon(){
 						ButtonBuy.normal.textColor = new Color32(0,255,00,255);
 					}
 					Render.sprite = SpriteIcon[2];
-					int num3 = PlayerPrefs.GetInt("ListRipBuy");
-					gold = SkillScripts.ListRipBuy[num3];
+					gold = SkillScripts.ListRipBuy[PlayerPrefs.GetInt("ListRipBuy")];
 				}
 			}else if(SkillScripts.Skills == 4){
 				if(PlayerPrefs.GetInt("ListDoubleBuy") < 6){
@@ -127,8 +124,7 @@ void SkillIcon(){
 						ButtonBuy.normal.textColor = new Color32(0,255,00,255);
 					}
 					Render.sprite = SpriteIcon[3];
-					int num4 = PlayerPrefs.GetInt("ListDoubleBuy");
-					gold = SkillScripts.ListDoubleBuy[num4];
+					gold = SkillScripts.ListDoubleBuy[PlayerPrefs.GetInt("ListDoubleBuy")];
 				}
 			}
 		}

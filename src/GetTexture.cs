@@ -13,7 +13,6 @@ public class GetTexture : MonoBehaviour
     public static int itemroad=1;
     private Color32[] colors;
     private SpriteRenderer mesh;
-    private Color temp;
     private float timer;
     private int i;
     void Start()
@@ -30,8 +29,7 @@ public class GetTexture : MonoBehaviour
         // itemroad counts the picks too.
         if (timer / 2 >= i)
         {
-            temp = colors[UnityEngine.Random.Range(0, 6)];
-            TargetColor = temp;
+            TargetColor = colors[UnityEngine.Random.Range(0, 6)];
             itemroad++;
             i++;
         }

@@ -255,12 +255,11 @@ public class Move : MonoBehaviour
     public static void SetPropertyCurrentCar()
     {
         // buflist must have at least four entries; car 0 gives no bonus.
-        var ints = Swipe.NloInt;
-        if (ints==0)
+        if (Swipe.NloInt == 0)
         {
             Move.SetBufWithPercentAppear();
         }
-        else if (ints == 1)
+        else if (Swipe.NloInt == 1)
         {
             Move.buflist[0].Level += 1;
             Move.buflist[1].Level += 1;
@@ -268,7 +267,7 @@ public class Move : MonoBehaviour
             Move.buflist[0].Level -= 1;
             Move.buflist[1].Level -=1;
         }
-        else if (ints == 2)
+        else if (Swipe.NloInt == 2)
         {
             Move.buflist[2].Level += 1;
             Move.buflist[1].Level += 1;
@@ -276,7 +275,7 @@ public class Move : MonoBehaviour
             Move.buflist[2].Level -= 1;
             Move.buflist[1].Level -= 1;
         }
-        else if (ints == 3)
+        else if (Swipe.NloInt == 3)
         {
             Move.buflist[2].Level += 1;
             Move.buflist[0].Level += 1;
@@ -284,7 +283,7 @@ public class Move : MonoBehaviour
             Move.buflist[2].Level -= 1;
             Move.buflist[0].Level -=1;
         }
-        else if (ints == 4)
+        else if (Swipe.NloInt == 4)
         {
             Move.buflist[2].Level += 1;
             Move.buflist[3].Level += 1;
