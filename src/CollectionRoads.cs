@@ -29,7 +29,7 @@ public class CollectionRoads : MonoBehaviour
         // Assumes the roads list holds at least 16 entries; a shorter list throws here and in the
         // layout methods.
         meshes = new SpriteRenderer[16];
-        for (int j = 0; j < 16; j++)
+        for (int j = 0; j < meshes.Length; j++)
         {
             meshes[j] = Roads[j].GetComponent<SpriteRenderer>(); // Get Renderer component object
         }

@@ -18,8 +18,8 @@ public class GetTexture : MonoBehaviour
     void Start()
     {
         colors = new Color32[] { new Color(0, 0, 225), new Color(0, 255, 0), new Color(255, 0, 0), new Color(0, 255, 255), new Color(255, 0, 255), new Color(255, 255, 0) };
-        CurrentColor = colors[UnityEngine.Random.Range(0, 6)];
-        TargetColor = colors[UnityEngine.Random.Range(0, 6)];
+        CurrentColor = colors[UnityEngine.Random.Range(0, colors.Length)];
+        TargetColor = colors[UnityEngine.Random.Range(0, colors.Length)];
         mesh = gameObject.GetComponent<SpriteRenderer>();
     }
     void Update()
@@ -29,7 +29,7 @@ public class GetTexture : MonoBehaviour
         // itemroad counts the picks too.
         if (timer / 2 >= i)
         {
-            TargetColor = colors[UnityEngine.Random.Range(0, 6)];
+            TargetColor = colors[UnityEngine.Random.Range(0, colors.Length)];
             itemroad++;
             i++;
         }

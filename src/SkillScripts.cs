@@ -40,7 +40,7 @@ public class SkillScripts : MonoBehaviour {
 		Renderupdate = UpdateButton;
 		ButtonStyle.fontSize = Screen.width / 15;
 		FirstMenu.GoldBool = true;
-		for(int i=1; i<5; i++){
+		for(int i=1; i<ActivatedCarListS.Length; i++){
 			ActivatedCarListS[i] = PlayerPrefs.GetInt("Activ_" + i + "_car");
 		}
 	}
@@ -50,7 +50,7 @@ public class SkillScripts : MonoBehaviour {
 			return;
 		}
 		if(Skills == 0){
-			for(int i=0; i<4; i++){
+			for(int i=0; i<SkillNames.Length; i++){
 				if(GUI.Button(new Rect(i * Screen.width / 4, Screen.height / 1.5f, Screen.width / 4, Screen.width / 4), SkillNames[i], ButtonStyle)){
 					OpenSkill(i + 1);
 				}
