@@ -14,7 +14,7 @@ public class CollectionRoads : MonoBehaviour
     public static List<GameObject> Roads;
     public static List<StarGroup> startsmini;
     public static List<GameObject> disposedstarts;
-    public static List<Star> Alltarts;
+    public static List<Star> Allstarts;
     private SpriteRenderer[] meshes;
     private float position;
     public bool SetActiveCollider;
@@ -22,7 +22,7 @@ public class CollectionRoads : MonoBehaviour
     void Start()
     {
         Roads = roads;
-        Alltarts = new List<Star>();
+        Allstarts = new List<Star>();
         startsmini = new List<StarGroup>();
         random = new System.Random();
         disposedstarts = new List<GameObject>();
